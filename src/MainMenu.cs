@@ -312,7 +312,7 @@ public class MainMenu : MonoBehaviour {
 	//When changing the controls... So yeah
 	void onKeyDown(KeyCode incomingKey)
 	{
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i <= 8; i++)
 		{
 			// A key that is already bound leaves the binding unchanged, and the menu keeps
 			// waiting, so the next key press is tried instead.
