@@ -12,6 +12,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();
+		static readonly List<GameObject> assets = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Object> destroyQueue = new List<Object>();
@@ -22,12 +23,10 @@ namespace UnityEngine
 		static int levelToLoad = -1;
 		static bool loading;
 
-		/// <summary>Runs at the start of every frame, before the scripts: the network stand-in reads its messages here.</summary>
-		public static event Action FrameStarted;
 		/// <summary>True once the game has called Application.Quit.</summary>
 		public static bool HasQuit { get; internal set; }
-		/// <summary>Holds back a level load while the network stand-in replays what it was sent before it.</summary>
-		public static bool LevelLoadPending { get { return levelToLoad >= 0; } }
+		/// <summary>The network stand-in holds back its messages while a level load is pending.</summary>
+		internal static bool LevelLoadPending { get { return levelToLoad >= 0; } }
 		public static IReadOnlyList<string> Scenes { get { return sceneNames; } }
 
 		public static void AddScene(string name, Action build)
@@ -41,6 +40,7 @@ namespace UnityEngine
 		{
 			go.isAsset = true;
 			objects.Remove(go);
+			if (ReferenceEquals(go.transform.parent, null)) assets.Add(go);
 			foreach (Transform child in go.transform) MakeAsset(child.gameObject);
 		}
 
@@ -65,7 +65,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			Input.BeginFrame();
-			if (FrameStarted != null) FrameStarted();
+			Network.Poll();
 
 			foreach (MonoBehaviour b in Running())
 			{
@@ -124,6 +124,12 @@ namespace UnityEngine
 			{
 				if (go.activeInHierarchy) go.SendMessage(message, value);
 			}
+		}
+
+		/// <summary>The prefab of that name, for the network stand-in to instantiate what another peer did.</summary>
+		internal static GameObject FindAsset(string name)
+		{
+			return assets.Find(a => a.name == name);
 		}
 
 		internal static IEnumerable<GameObject> Live()
@@ -329,7 +335,7 @@ namespace UnityEngine
 			sceneBuilders.Clear();
 			levelToLoad = -1;
 			HasQuit = false;
-			FrameStarted = null;
+			Network.Clear();
 			Time.time = 0f;
 			Time.frameCount = 0;
 			Input.Clear();

@@ -37,6 +37,8 @@ namespace UnityEngine
 		public static NetworkPeerType peerType { get { return NetworkPeerType.Disconnected; } }
 		public static bool isServer { get { return false; } }
 		public static bool isClient { get { return false; } }
+		internal static void Poll() { }
+		internal static void Clear() { }
 		public static void InitializeSecurity() { }
 		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat) { return NetworkConnectionError.NoError; }
 		public static bool HavePublicAddress() { return false; }
