@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The host's commands, taken between frames: each one feeds the input or the GUI, or prints the
-/// screen, and tells how many frames must run before the next command is taken.
+/// screen, and tells how many frames must run before the next command is taken (a click, typing
+/// or a slide takes its frame and one more, so that the screen shows what it did).
 /// </summary>
 public static class Host {
 	public const string Commands = "click TEXT | press KEY | hold KEY FRAMES | mouse BUTTON | look DX DY | type N TEXT | slide N VALUE | wait FRAMES | show | quit";
@@ -22,7 +23,7 @@ public static class Host {
 				if (rest.Length == 0) break;
 				GUI.Click(rest);
 				ClickToCheck = rest;
-				return 1;
+				return 2;
 			case "press":
 				Input.Hold(Key(words[1]), 1);
 				return 1;
@@ -37,10 +38,10 @@ public static class Host {
 				return 1;
 			case "type":
 				GUI.Type(Number(words[1]), words.Length > 2 ? words[2] : string.Empty);
-				return 1;
+				return 2;
 			case "slide":
 				GUI.Slide(Number(words[1]), Decimal(words[2]));
-				return 1;
+				return 2;
 			case "wait":
 				return Number(words[1]);
 			case "show":

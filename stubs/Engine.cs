@@ -326,7 +326,7 @@ namespace UnityEngine
 		/// <summary>Clears every object, scene and input, so that a test starts as a new run does.</summary>
 		public static void Reset()
 		{
-			objects.Clear();
+			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			behaviours.Clear();
 			coroutines.Clear();
 			destroyQueue.Clear();
