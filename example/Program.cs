@@ -35,6 +35,7 @@ public static class Program {
 			int ahead = (int)(frames * 1000 / 60 - clock.ElapsedMilliseconds);
 			if (ahead > 0) Thread.Sleep(ahead);
 		}
+		Network.Disconnect();
 		PlayerPrefs.Save();
 	}
 }

@@ -8,8 +8,6 @@ using System.Collections.Generic;
 /// friends join.
 /// </summary>
 public class NetworkManager : MonoBehaviour {
-	private static NetworkManager instance;
-	
 	public GameObject PlayerPrefab;			//	The player that each peer spawns on a networked level
 	
 	[HideInInspector] public bool ShowChat = true;
@@ -20,11 +18,11 @@ public class NetworkManager : MonoBehaviour {
 	private CSteamID SteamLobby;
 	
 	void Awake() {
-		if (instance != null) {
+		// The one kept from an earlier scene stays, and this copy goes.
+		if (GameObject.Find("NetworkManager") != gameObject) {
 			Destroy(gameObject);
 			return;
 		}
-		instance = this;
 		DontDestroyOnLoad(gameObject);
 	}
 	

@@ -6,15 +6,14 @@ using Steamworks;
 /// for the whole run: the copy that a later scene brings removes itself.
 /// </summary>
 public class SteamManager : MonoBehaviour {
-	private static SteamManager instance;
 	public SteamStats c_stats = new SteamStats();
 	
 	void Awake() {
-		if (instance != null) {
+		// The one kept from an earlier scene stays, and this copy goes.
+		if (FindObjectOfType<SteamManager>() != this) {
 			Destroy(gameObject);
 			return;
 		}
-		instance = this;
 		DontDestroyOnLoad(gameObject);
 		SteamAPI.Init();
 		Options.sPlayerNickname = SteamFriends.GetPersonaName();

@@ -281,6 +281,7 @@ namespace UnityEngine
 			bool wasLoading = loading;
 			loading = true;
 			GameObject copy = CopyHierarchy(source, map, copies);
+			copy.name = source.name + "(Clone)";
 			foreach (Component c in copies)
 			{
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -297,7 +298,7 @@ namespace UnityEngine
 
 		static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> map, List<Component> copies)
 		{
-			GameObject copy = new GameObject(source.name.EndsWith("(Clone)") || !source.isAsset ? source.name : source.name + "(Clone)");
+			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
 			copy.SetActive(source.activeSelf);
 			map[source] = copy;

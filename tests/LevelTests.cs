@@ -35,6 +35,23 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void LookingTurnsThePlayerAndPitchesTheCameraAndJumpingLands()
+	{
+		GameRun game = new GameRun();
+		game.PlayLevel("Level One");
+		Transform player = Camera.main.transform.parent;
+		game.Run("look 9 2");
+		// Sensitivity 5 on each axis.
+		Assert.Equal(45f, player.eulerAngles.y, 3);
+		Assert.Equal(10f, Camera.main.GetComponent<MouseLook>().rotationY);
+		Assert.Equal(350f, Camera.main.transform.localEulerAngles.x, 3);
+		game.Run("press Space", "wait 10");
+		Assert.True(player.position.y > 1.5f);
+		game.Run("wait 60");
+		Assert.Equal(1f, player.position.y, 3);
+	}
+
+	[Fact]
 	public void SprintingWidensTheFieldOfView()
 	{
 		GameRun game = new GameRun();

@@ -26,6 +26,8 @@ public class SettingsTests
 		Assert.Equal(144, Application.targetFrameRate);
 		Assert.False(Options.bArrayVisualEffects[0]);
 		Assert.Equal(0.25f, Options.fMainVolume);
+		game.Run("wait 1");
+		Assert.Equal(0.25f, GameObject.Find("MainMenu").GetComponent<AudioSource>().volume);
 		Assert.Equal(100, Options.iFieldOfView);
 		Assert.False(Options.bCrosshair);
 		Assert.Equal(8, Options.iArraySens[1]);
@@ -35,6 +37,20 @@ public class SettingsTests
 		game.Run("click V-Sync: Off");
 		Assert.Equal(1, QualitySettings.vSyncCount);
 		Assert.True(game.Shows("button: V-Sync: Every frame"));
+	}
+
+	[Fact]
+	public void TheResolutionListLeavesOut800x600AndAutomaticTakesTheDesktopsMode()
+	{
+		GameRun game = new GameRun();
+		game.Go("Settings", "Video", "Resolution");
+		Assert.EndsWith("FPS", game.Find("label: "));
+		Assert.False(game.Shows("button: 800x600"));
+		game.Run("click 1024x768");
+		Assert.True(game.Shows("label: Current resolution: 1024x768"));
+		game.Run("click Automatic");
+		Assert.True(game.Shows("label: Current resolution: 1920x1080"));
+		Assert.True(Screen.fullScreen);
 	}
 
 	[Fact]
