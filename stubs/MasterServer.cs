@@ -14,7 +14,7 @@ namespace UnityEngine
 	public static class MasterServer
 	{
 		static string file;                  // this host's registration, while registered
-		static string type, name, note;
+		static string type, name;
 		static HostData[] hosts = new HostData[0];
 
 		static MasterServer()
@@ -32,7 +32,6 @@ namespace UnityEngine
 			UnregisterHost();
 			type = gameTypeName;
 			name = gameName;
-			note = comment;
 			file = Path.Combine(SharedFiles.Folder("hosts"), Environment.ProcessId + "-" + Network.player.port + ".txt");
 			Refresh();
 		}
@@ -46,7 +45,6 @@ namespace UnityEngine
 				"pid\t" + Environment.ProcessId,
 				"type\t" + Uri.EscapeDataString(type ?? ""),
 				"name\t" + Uri.EscapeDataString(name ?? ""),
-				"comment\t" + Uri.EscapeDataString(note ?? ""),
 				"ip\t" + Network.player.ipAddress,
 				"port\t" + Network.player.port,
 				"players\t" + (Network.connections.Length + 1),
@@ -102,9 +100,7 @@ namespace UnityEngine
 					if (Text(fields, "type") != gameTypeName) continue;
 					found.Add(new HostData
 					{
-						gameType = Text(fields, "type"),
 						gameName = Text(fields, "name"),
-						comment = Text(fields, "comment"),
 						ip = new[] { Text(fields, "ip") },
 						port = Number(fields, "port"),
 						connectedPlayers = Number(fields, "players"),
@@ -121,12 +117,11 @@ namespace UnityEngine
 		}
 
 		public static HostData[] PollHostList() { return hosts; }
-		public static void ClearHostList() { hosts = new HostData[0]; }
 
 		internal static void Clear()
 		{
 			UnregisterHost();
-			ClearHostList();
+			hosts = new HostData[0];
 		}
 
 		static string Text(Dictionary<string, string> fields, string key) { return fields.TryGetValue(key, out string value) ? value : string.Empty; }

@@ -42,15 +42,12 @@ namespace UnityEngine
 	public struct NetworkMessageInfo
 	{
 		public NetworkPlayer sender;
-		public double timestamp;
 		public NetworkView networkView;
 	}
 
 	public class HostData
 	{
-		public string gameType;
 		public string gameName;
-		public string comment;
 		public int connectedPlayers;
 		public int playerLimit;
 		public bool passwordProtected;
@@ -70,7 +67,6 @@ namespace UnityEngine
 		internal Quaternion sentRotation;
 
 		public bool isMine { get { return viewId == 0 ? Network.peerType != NetworkPeerType.Client : mine; } }
-		public NetworkPlayer owner { get { return Network.PlayerOf(viewId == 0 ? 0 : ownerId); } }
 		public void RPC(string name, RPCMode mode, params object[] args) { Network.SendRPC(this, name, mode, args); }
 	}
 
@@ -188,8 +184,8 @@ namespace UnityEngine
 		public static bool isServer { get { return type == NetworkPeerType.Server; } }
 		public static bool isClient { get { return type == NetworkPeerType.Client; } }
 		public static NetworkPlayer player { get { return me; } }
-		public static int maxConnections { get { return limit; } }
-		public static NetworkPlayer[] connections
+		internal static int maxConnections { get { return limit; } }
+		internal static NetworkPlayer[] connections
 		{
 			get { return isServer ? clients.ConvertAll(c => c.player).ToArray() : isClient ? new[] { server.player } : new NetworkPlayer[0]; }
 		}
@@ -593,7 +589,7 @@ namespace UnityEngine
 				{
 					call = new object[args.Length + 1];
 					args.CopyTo(call, 0);
-					call[args.Length] = new NetworkMessageInfo { sender = PlayerOf(sender), timestamp = Time.time, networkView = view };
+					call[args.Length] = new NetworkMessageInfo { sender = PlayerOf(sender), networkView = view };
 				}
 				try
 				{
@@ -660,7 +656,7 @@ namespace UnityEngine
 				if (isClient) server.Send(message);
 				else Relay(null, message, me.id, group, true, true);
 			}
-			go.SendMessage("OnNetworkInstantiate", new NetworkMessageInfo { sender = me, timestamp = Time.time, networkView = own.Count > 0 ? own[0] : null });
+			go.SendMessage("OnNetworkInstantiate", new NetworkMessageInfo { sender = me, networkView = own.Count > 0 ? own[0] : null });
 			return made;
 		}
 
@@ -680,7 +676,7 @@ namespace UnityEngine
 			GameObject go = (GameObject)Object.Instantiate(prefab, position, rotation);
 			List<NetworkView> copies = ViewsIn(go);
 			for (int i = 0; i < copies.Count && i < ids.Length; i++) Register(copies[i], ids[i], owner, false, group);
-			go.SendMessage("OnNetworkInstantiate", new NetworkMessageInfo { sender = PlayerOf(owner), timestamp = Time.time, networkView = copies.Count > 0 ? copies[0] : null });
+			go.SendMessage("OnNetworkInstantiate", new NetworkMessageInfo { sender = PlayerOf(owner), networkView = copies.Count > 0 ? copies[0] : null });
 		}
 
 		static void Register(NetworkView view, int id, int owner, bool mine, int group)
