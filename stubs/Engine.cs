@@ -350,7 +350,6 @@ namespace UnityEngine
 		public static float time;
 		public static int frameCount;
 		public static float deltaTime { get { return 1f / 60f; } }
-		public static float fixedDeltaTime { get { return 1f / 60f; } }
 	}
 
 	public static class Application

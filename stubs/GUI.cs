@@ -19,7 +19,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text;
-		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
 	}
 
@@ -58,7 +57,6 @@ namespace UnityEngine
 	{
 		public string text;
 		public string tooltip;
-		public GUIContent(string text) { this.text = text; }
 		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
 	}
 
@@ -165,8 +163,6 @@ namespace UnityEngine
 			if (!string.IsNullOrEmpty(text)) Record("label: " + text);
 		}
 
-		public static bool Button(Rect position, string text) { return Button(text); }
-		public static string TextField(Rect position, string text, int maxLength) { return TextField(text, maxLength); }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void BeginGroup(Rect position) { }
 		public static void EndGroup() { }
