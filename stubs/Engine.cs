@@ -186,12 +186,18 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace);
+				Report(e.InnerException);
 			}
 			catch (ArgumentException e)
 			{
 				Debug.Log(e.GetType().Name + ": " + methodName + ": " + e.Message);
 			}
+		}
+
+		/// <summary>Prints an exception from a script, as Unity's console does; the frame goes on.</summary>
+		internal static void Report(Exception e)
+		{
+			Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -226,7 +232,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+				Report(e);
 				more = false;
 			}
 			if (!more)

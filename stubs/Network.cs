@@ -597,7 +597,7 @@ namespace UnityEngine
 				}
 				catch (TargetInvocationException e)
 				{
-					Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace);
+					Engine.Report(e.InnerException);
 				}
 				catch (Exception e) when (e is ArgumentException || e is TargetParameterCountException)
 				{
