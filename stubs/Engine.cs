@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static bool HasQuit { get; internal set; }
 		/// <summary>The network stand-in holds back its messages while a level load is pending.</summary>
 		internal static bool LevelLoadPending { get { return levelToLoad >= 0; } }
-		public static IReadOnlyList<string> Scenes { get { return sceneNames; } }
 
 		public static void AddScene(string name, Action build)
 		{
@@ -49,6 +48,8 @@ namespace UnityEngine
 			levelToLoad = 0;
 			LoadPendingLevel();
 		}
+
+		internal static int SceneIndex(string name) { return sceneNames.IndexOf(name); }
 
 		internal static void RequestLoad(int index)
 		{
@@ -279,7 +280,7 @@ namespace UnityEngine
 
 		// A copy of the object with its children and the values of its components' public fields; a
 		// field that points into the copied hierarchy points into the copy. Awake runs on the copy.
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original is Component oc ? oc.gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -295,8 +296,8 @@ namespace UnityEngine
 					if (f.GetValue(c) is Object value && map.TryGetValue(value, out Object mapped)) f.SetValue(c, mapped);
 				}
 			}
-			copy.transform.position = position ?? source.transform.position;
-			copy.transform.rotation = rotation ?? source.transform.rotation;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			loading = wasLoading;
 			if (!loading) RunAwakes();
 			return original is Component ? map[original] : copy;
@@ -364,7 +365,7 @@ namespace UnityEngine
 		public static string loadedLevelName = string.Empty;
 		public static int targetFrameRate = -1;
 
-		public static void LoadLevel(string name) { Engine.RequestLoad(((List<string>)Engine.Scenes).IndexOf(name)); }
+		public static void LoadLevel(string name) { Engine.RequestLoad(Engine.SceneIndex(name)); }
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
 		public static void OpenURL(string url) { Debug.Log("Open URL: " + url); }
 		public static void Quit() { Engine.HasQuit = true; }

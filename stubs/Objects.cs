@@ -49,9 +49,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
 	}
 
 	public sealed class GameObject : Object
