@@ -16,7 +16,7 @@ public static class Scenes {
 		Engine.AddScene("MainMenu", () => BuildMainMenu(xmlLang));
 		for (int row = 0; row < Options.n.GetLength(0); row++) {
 			string level = Options.n[row, 0].Replace(" ", string.Empty);
-			Engine.AddScene(level, () => BuildLevel(xmlLang));
+			Engine.AddScene(level, () => BuildLevel(xmlLang, level == "Tutorial"));
 		}
 	}
 
@@ -73,13 +73,17 @@ public static class Scenes {
 		return box;
 	}
 
-	// A floor, the start, the death box behind it and the end door ahead of it.
-	static void BuildLevel(TextAsset xmlLang) {
+	// A floor, the start, the death box behind it and the end door ahead of it; the Tutorial also
+	// gets its hint trigger between the start and the end door.
+	static void BuildLevel(TextAsset xmlLang, bool tutorial) {
 		Box("Floor", new Vector3(0, -0.5f, 40), new Vector3(20, 1, 120), false);
 		GameObject endDoor = Box("EndDoor", new Vector3(0, 1, 50), new Vector3(20, 4, 1), true);
 		endDoor.AddComponent<EndDoor>();
 		endDoor.AddComponent<NetworkView>();
 		Box("DeathBox", new Vector3(0, 1, -10), new Vector3(20, 4, 1), true).AddComponent<DeathBox>();
+		if (tutorial) {
+			Box("TutorialHint", new Vector3(0, 1, 5), new Vector3(20, 4, 1), true).AddComponent<TutorialHint>();
+		}
 
 		GameObject tutorialLight = new GameObject("Light") { tag = "Light" };
 		new GameObject("Light") { tag = "Light" };
@@ -133,5 +137,17 @@ public static class Scenes {
 		nameTag.AddComponent<TextMesh>();
 		nameTag.AddComponent<MeshRenderer>();
 		return player;
+	}
+}
+
+/// <summary>
+/// Stands for the Tutorial scene's hint object: when the player walks into it, the HUD starts the
+/// sprint hint.
+/// </summary>
+public class TutorialHint : MonoBehaviour {
+	void OnTriggerEnter(Collider other) {
+		if (other.gameObject.tag == "Player") {
+			Camera.main.GetComponent<MainGUI>().StartTutorial("Sprint");
+		}
 	}
 }

@@ -115,8 +115,7 @@ public class LevelTests
 		GameRun game = new GameRun();
 		game.PlayLevel("Tutorial");
 		Options.keyArrayInputList[4] = KeyCode.RightShift;
-		Camera.main.GetComponent<MainGUI>().StartTutorial("Sprint");
-		game.Run("wait 120");
+		game.Run("hold W 60", "wait 120");
 		Assert.True(game.Shows("label: Hold RightShift to sprint and go faster."));
 	}
 
