@@ -138,9 +138,9 @@ public class AdditionalPlayerInput : MonoBehaviour {
 			// timer, but only when DisableFunctions is 0.
 			if( LockedStart == true && DisableFunctions == 0 && 
 			    Input.GetKey(Options.keyArrayInputList[6]) == false && //Reset Key
-			    Input.GetKeyDown(Options.keyArrayInputList[7]) == false &&
-				Input.GetKeyDown(Options.keyArrayInputList[8]) == false &&
-				Input.GetMouseButtonDown(0) == false) { 
+			    Input.GetKey(Options.keyArrayInputList[7]) == false &&
+				Input.GetKey(Options.keyArrayInputList[8]) == false &&
+				Input.GetMouseButton(0) == false) { 
 				
 				minSpeed = false;
 				LockedStart = false; 

@@ -18,7 +18,7 @@ public class EndDoor : MonoBehaviour {
 		} else {
 			// Only the owner announces the win. It is buffered so players joining later also
 			// receive it.
-			if(other.networkView.isMine) {
+			if(other.gameObject.tag == "Player" && other.networkView.isMine) {
 					networkView.RPC("TellEveryoneIWon", RPCMode.AllBuffered, Options.sPlayerNickname);
 					other.gameObject.GetComponent<AdditionalPlayerInput>().ResetPlayer(true);
 			}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class FindPosition : MonoBehaviour {
 	
 	/// <summary>
-	/// Refreshed on each connect, disconnect and network spawn, and null until one of these fires.
+	/// Filled at Start, then refreshed on each connect, disconnect and network spawn.
 	/// </summary>
 	GameObject[] OtherPlayers;
 	Vector3 EndPosition;
@@ -27,6 +27,7 @@ public class FindPosition : MonoBehaviour {
 	void Start() {	
 		// Requires a scene object named EndDoor when this starts.
 		EndPosition = GameObject.Find("EndDoor").transform.position;
+		OtherPlayers = GameObject.FindGameObjectsWithTag("Player");
 	}
 	
 	void Update() {

@@ -688,6 +688,7 @@ public class MainGUI : MonoBehaviour
                 if (Application.loadedLevelName == "Tutorial")
                 {
                     IsItEndedSP = false;
+                    TutorialEnded = false;
                     OnPaused();
                     transform.parent.GetComponent<AdditionalPlayerInput>().ResetPlayer(false, true);
                     TutorialReset();

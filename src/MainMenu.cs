@@ -785,6 +785,7 @@ public class MainMenu : MonoBehaviour {
 			// [^0-9] there is basically restraining to [^0-9]* only!
 			sPortToUse = System.Text.RegularExpressions.Regex.Replace(sPortToUse, @"[^0-9]", string.Empty);
 
+			GUI.enabled = sPortToUse != string.Empty;
 			if (GUILayout.Button(Lame.getString("SINA_MP_CONFIRM_HOST")))
 			{	
 				// Hosting never starts on main-line index 0. It moves to index 1 before the preset
@@ -810,6 +811,7 @@ public class MainMenu : MonoBehaviour {
 				MasterServer.RegisterHost(multiplayerGameType, Options.sPlayerNickname + "'s Lobby", "None");
 				StartCoroutine(MenuChange(EMenuPosition.MENU_MULTIPLAYER_LOBBY));
 			}
+			GUI.enabled = true;
 			
 			GUI.BeginGroup(new Rect(0, 0, 1000, 1000));
 			GUILayout.BeginHorizontal();
@@ -1108,11 +1110,13 @@ public class MainMenu : MonoBehaviour {
 			sIPToUse = System.Text.RegularExpressions.Regex.Replace(sIPToUse, @"( )+", string.Empty);
 			sPortToUse = System.Text.RegularExpressions.Regex.Replace(sPortToUse, @"[^0-9]", string.Empty);
 
+			GUI.enabled = sPortToUse != string.Empty;
 			if (GUILayout.Button(Lame.getString("SINA_MP_CONNECT")))
 			{
 				Network.Connect(sIPToUse, System.Convert.ToInt32(sPortToUse), sPasswordToUse);
 				StartCoroutine(MenuChange(EMenuPosition.MENU_MULTIPLAYER_CONNECTING));
 			}
+			GUI.enabled = true;
 			
 			GUILayout.BeginHorizontal();
 			GUILayout.Label(Lame.getString("SINA_MP_IP"));

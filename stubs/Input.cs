@@ -75,6 +75,8 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.ContainsKey(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
+		// A click holds its button for its one frame.
+		public static bool GetMouseButton(int button) { return mouseDown[button]; }
 		public static bool anyKey { get { return held.Count > 0 || anyKeyDown; } }
 		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
 
