@@ -3,19 +3,19 @@ using UnityEngine;
 
 /// <summary>
 /// The scenes, built in code in place of the engine's scene files, and registered in build order:
-/// MainMenu, then one level a row of Options.n, named as MainMenu's Play button names it. Art is
+/// MainMenu, then one level a row of Options.sArrayLevels, named as MainMenu's Play button names it. Art is
 /// a blank placeholder.
 /// </summary>
 public static class Scenes {
-	// How many rows of Options.n each of MainMenu's lists takes, in order: main-line, experimental, classic.
+	// How many rows of Options.sArrayLevels each of MainMenu's lists takes, in order: main-line, experimental, classic.
 	static readonly int[] ListSizes = {3, 2, 2};
 	static GameObject PlayerPrefab;
 
 	public static void Register() {
 		TextAsset xmlLang = new TextAsset(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Lang.xml")));
 		Engine.AddScene("MainMenu", () => BuildMainMenu(xmlLang));
-		for (int row = 0; row < Options.n.GetLength(0); row++) {
-			string level = Options.n[row, 0].Replace(" ", string.Empty);
+		for (int row = 0; row < Options.sArrayLevels.GetLength(0); row++) {
+			string level = Options.sArrayLevels[row, 0].Replace(" ", string.Empty);
 			Engine.AddScene(level, () => BuildLevel(xmlLang, level == "Tutorial"));
 		}
 	}
@@ -50,7 +50,7 @@ public static class Scenes {
 		for (int list = 0; list < ListSizes.Length; list++) {
 			lists[list] = new GameObject[ListSizes[list]];
 			for (int i = 0; i < ListSizes[list]; i++, row++) {
-				lists[list][i] = new GameObject(Options.n[row, 0]) { tag = "LevelPreset" };
+				lists[list][i] = new GameObject(Options.sArrayLevels[row, 0]) { tag = "LevelPreset" };
 			}
 		}
 		menu.levelListMainLine = lists[0];

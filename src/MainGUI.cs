@@ -303,7 +303,7 @@ public class MainGUI : MonoBehaviour
         {
             // Row index is the build index minus one. An empty second column marks a level without
             // a dev time, and no leaderboard is used for it.
-            if (Options.n[Application.loadedLevel - 1, 1] != string.Empty)
+            if (Options.sArrayLevels[Application.loadedLevel - 1, 1] != string.Empty)
             {
                 // The score is uploaded as the whole raw value, truncated to int. It is not the
                 // seconds stored locally.
@@ -460,7 +460,7 @@ public class MainGUI : MonoBehaviour
         m_SteamManager = FindObjectOfType<SteamManager>();
         // The leaderboard lookup is made only offline, when Steam is present, and for levels with
         // a dev time.
-        if (m_SteamManager != null && Network.peerType == NetworkPeerType.Disconnected && Options.n[Application.loadedLevel - 1, 1] != string.Empty)
+        if (m_SteamManager != null && Network.peerType == NetworkPeerType.Disconnected && Options.sArrayLevels[Application.loadedLevel - 1, 1] != string.Empty)
             m_SteamManager.c_stats.FindLeaderboard(Application.loadedLevelName, ListLeaderboard);
         Screen.lockCursor = true;
         // Starts the host's level picker on the current level's row.
@@ -678,9 +678,9 @@ public class MainGUI : MonoBehaviour
             GUILayout.Label(Lame.getString("SINA_END_SCREEN_TIME") + LockedEndTime);
             GUILayout.Space(5);
             GUILayout.Label(Lame.getString("SINA_END_SCREEN_BEST_TIME") + TempTime);
-            if (Options.n[Application.loadedLevel - 1, 1] != string.Empty)
+            if (Options.sArrayLevels[Application.loadedLevel - 1, 1] != string.Empty)
             {
-                GUILayout.Label(Lame.getString("SINA_END_SCREEN_DEV_TIME") + Options.n[Application.loadedLevel - 1, 1]);
+                GUILayout.Label(Lame.getString("SINA_END_SCREEN_DEV_TIME") + Options.sArrayLevels[Application.loadedLevel - 1, 1]);
             }
             GUILayout.Space(5);
             if (GUILayout.Button(Lame.getString("SINA_END_SCREEN_RESTART")))
@@ -701,7 +701,7 @@ public class MainGUI : MonoBehaviour
                 }
             }
 
-            if (Options.n[Application.loadedLevel - 1, 1] == string.Empty)
+            if (Options.sArrayLevels[Application.loadedLevel - 1, 1] == string.Empty)
             {
                 GUI.enabled = false;
             }
@@ -712,7 +712,7 @@ public class MainGUI : MonoBehaviour
                 StartCoroutine(MenuChange(EMenuPosition.MENU_LEADERBOARDS));
             }
 
-            if (Options.n[Application.loadedLevel - 1, 1] == string.Empty)
+            if (Options.sArrayLevels[Application.loadedLevel - 1, 1] == string.Empty)
             {
                 GUI.enabled = true;
             }
@@ -742,10 +742,10 @@ public class MainGUI : MonoBehaviour
                 {
                     // The button shows the selected level's first column. Clicking it steps to the
                     // next row and wraps to row 1 after the last.
-                    if (GUILayout.Button(Options.n[CurrentLevelServer, 0]))
+                    if (GUILayout.Button(Options.sArrayLevels[CurrentLevelServer, 0]))
                     {
                         CurrentLevelServer += 1;
-                        if (CurrentLevelServer == Options.n.GetLength(0))
+                        if (CurrentLevelServer == Options.sArrayLevels.GetLength(0))
                         {
                             CurrentLevelServer = 1;
                         }
@@ -754,7 +754,7 @@ public class MainGUI : MonoBehaviour
                     {
                         // Spaces are stripped from the displayed level name to get the scene name
                         // to load. Example: "Level Two" becomes "LevelTwo".
-                        NetworkManUser.SimpleLevelLoad(Regex.Replace(Options.n[CurrentLevelServer, 0], @"( )+", string.Empty));
+                        NetworkManUser.SimpleLevelLoad(Regex.Replace(Options.sArrayLevels[CurrentLevelServer, 0], @"( )+", string.Empty));
                     }
                 }
 
@@ -808,7 +808,7 @@ public class MainGUI : MonoBehaviour
                 {
                     StartCoroutine(MenuChange(EMenuPosition.MENU_SETTINGS));
                 }
-                if (Options.n[Application.loadedLevel - 1, 1] == string.Empty)
+                if (Options.sArrayLevels[Application.loadedLevel - 1, 1] == string.Empty)
                 {
                     GUI.enabled = false;
                 }
@@ -818,7 +818,7 @@ public class MainGUI : MonoBehaviour
                     StartCoroutine(MenuChange(EMenuPosition.MENU_LEADERBOARDS));
                 }
 
-                if (Options.n[Application.loadedLevel - 1, 1] == string.Empty)
+                if (Options.sArrayLevels[Application.loadedLevel - 1, 1] == string.Empty)
                 {
                     GUI.enabled = true;
                 }
@@ -999,17 +999,17 @@ public class MainGUI : MonoBehaviour
             if (GameChange)
             {
                 // Same level picker as on the end screen, but this one wraps to row 0.
-                if (GUILayout.Button(Options.n[CurrentLevelServer, 0]))
+                if (GUILayout.Button(Options.sArrayLevels[CurrentLevelServer, 0]))
                 {
                     CurrentLevelServer += 1;
-                    if (CurrentLevelServer == Options.n.GetLength(0))
+                    if (CurrentLevelServer == Options.sArrayLevels.GetLength(0))
                     {
                         CurrentLevelServer = 0;
                     }
                 }
                 if (GUILayout.Button(Lame.getString("SINA_INGAME_PAUSE_SERVER_OPTIONS_PLAY")))
                 {
-                    NetworkManUser.SimpleLevelLoad(Regex.Replace(Options.n[CurrentLevelServer,0], @"( )+", string.Empty));
+                    NetworkManUser.SimpleLevelLoad(Regex.Replace(Options.sArrayLevels[CurrentLevelServer,0], @"( )+", string.Empty));
                     
                 }
             }

@@ -48,7 +48,7 @@ public class MainMenu : MonoBehaviour {
 	float fGUIAlpha = 1f;	//	GUI Alpha to some transition smoothing!
 	/// <summary>
 	/// This is an index into CurrentTempLevelList, not a global level id. Add LevelOffset to get
-	/// the row in Options.n.
+	/// the row in Options.sArrayLevels.
 	/// </summary>
 	private int iCurrentLevelChoice = 0;	//  The current level, by ID, for level start!
 	private string sIPToUse = "127.0.0.1";	//	The address, if using the IP -> Connect!
@@ -534,7 +534,7 @@ public class MainMenu : MonoBehaviour {
 				case 0:
 					CurrentTempLevelList = levelListExperimental;
 					CurrentLevelListID = 1;
-					// LevelOffset is where this list starts in the combined table Options.n:
+					// LevelOffset is where this list starts in the combined table Options.sArrayLevels:
 					// main-line rows come first, then experimental, then classic. Example: with 10
 					// main-line and 4 experimental levels, classic level 2 is row 16.
 					LevelOffset = levelListMainLine.Length;
@@ -733,7 +733,7 @@ public class MainMenu : MonoBehaviour {
 			// The row is iCurrentLevelChoice plus LevelOffset. When column 1 of that row is empty
 			// the leaderboard button is disabled, and the same test after the button turns the GUI
 			// back on.
-			if (Options.n[(int)iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
+			if (Options.sArrayLevels[(int)iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
 				GUI.enabled = false;
 			}
 			if (GUILayout.Button(Lame.getString("SINA_END_SCREEN_LEADERBOARDS")) )
@@ -744,7 +744,7 @@ public class MainMenu : MonoBehaviour {
 				
 				m_SteamManager.c_stats.FindLeaderboard(myString, ListLeaderboard);
 			}
-			if (Options.n[(int)iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
+			if (Options.sArrayLevels[(int)iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
 				GUI.enabled = true;
 			}
 

@@ -30,7 +30,7 @@ public static class Options {
 	/// experimental ones, then the classic ones. Column 0 is the name shown, column 1 the dev time,
 	/// empty where the level has none (and then no leaderboard).
 	/// </summary>
-	public static string[,] n = {
+	public static string[,] sArrayLevels = {
 		{"Tutorial", ""},
 		{"Level One", "00:04:200"},
 		{"Level Two", "00:05:100"},
