@@ -367,12 +367,12 @@ public class MainGUI : MonoBehaviour
 
     IEnumerator MenuChange(EMenuPosition NextMenu)
     {
-        // Each fade runs until i passes 1. At 6.6666665 per second that takes about 0.15 s, so a
+        // Each fade runs until i passes 1. Rising by deltaTime/0.15, that takes about 0.15 s, so a
         // switch is a 0.15 s fade-out, the swap, a 0.15 s hold and a 0.15 s fade-in. At 60 fps a
         // fade is about 9 frames.
         for (float i = 0.0f; i <= 1.0f; )
         {
-            i += Time.deltaTime * 6.6666665f;
+            i += Time.deltaTime * (1.0f / 0.15f);
             fGUIAlpha = Mathf.Lerp(1.0f, 0.0f, i);
             yield return 1;
         }
@@ -383,7 +383,7 @@ public class MainGUI : MonoBehaviour
         yield return new WaitForSeconds(0.15f);
         for (float i = 0.0f; i <= 1.0f; )
         {
-            i += Time.deltaTime * 6.6666665f;
+            i += Time.deltaTime * (1.0f / 0.15f);
             fGUIAlpha = Mathf.Lerp(0.0f, 1.0f, i);
             yield return 1;
         }

@@ -106,7 +106,7 @@ public class MainMenu : MonoBehaviour {
 			// Random.Range with int arguments excludes the upper bound, so a returning player
 			// starts on a random entry from 1 to Length-1 and never on index 0. Example: 6
 			// main-line levels give 1 to 5.
-			iCurrentLevelChoice = Mathf.RoundToInt(Random.Range(1, CurrentTempLevelList.Length));
+			iCurrentLevelChoice = Random.Range(1, CurrentTempLevelList.Length);
 			Options.LoadPrefs();
 			Debug.Log("Settings Loaded!");
 		}
@@ -271,7 +271,7 @@ public class MainMenu : MonoBehaviour {
 
 	void LoadCurrentLeaderboards()
 	{
-		string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[(int)iCurrentLevelChoice].name, @"( )+", string.Empty);
+		string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 
 		m_SteamManager.c_stats.FindLeaderboard(myString, ListLeaderboard);
 	}
@@ -352,8 +352,7 @@ public class MainMenu : MonoBehaviour {
 		int minutes = Mathf.FloorToInt(mytime / 60F);
 		int seconds = Mathf.FloorToInt(mytime % 60F);
 		float milisec = (mytime % 1)*1000;
-		string tempstring =  string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milisec);
-		return tempstring;
+		return string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milisec);
 	}
 
 	EMenuPosition CurrentMenuPosition;
@@ -387,9 +386,6 @@ public class MainMenu : MonoBehaviour {
 		    CurrentMenuPosition == EMenuPosition.MENU_SETTINGS_VIDEO_SHADOWS)
 		{
 			GUIStyle tempstyle = GUI.skin.GetStyle("SmallFPS");
-			// x 440 puts the counter just right of the 400-wide panel that starts at x 30.
-			int tempss = 440;
-
 			// The counter turns red at or below the cap divided by 1.6. Example: a cap of 60 turns
 			// it red at 37 FPS or less. The colour is written into the skin's shared "SmallFPS"
 			// style.
@@ -402,7 +398,8 @@ public class MainMenu : MonoBehaviour {
 				tempstyle.normal.textColor = new Color32(0,0,0,190);
 			}
 
-			GUI.Label(new Rect(tempss, 10, 200, 200), fps + "FPS", "SmallFPS");
+			// x 440 puts the counter just right of the 400-wide panel that starts at x 30.
+			GUI.Label(new Rect(440, 10, 200, 200), fps + "FPS", "SmallFPS");
 		}
 
 		// Little GUI on the left, here we draw the poly + image...
@@ -500,7 +497,7 @@ public class MainMenu : MonoBehaviour {
 			
 			GUILayout.Space(4);
 			
-			if (GUILayout.Button(CurrentTempLevelList[(int)iCurrentLevelChoice].name, GUILayout.MinWidth(345f)))
+			if (GUILayout.Button(CurrentTempLevelList[iCurrentLevelChoice].name, GUILayout.MinWidth(345f)))
 			{
 				iCurrentLevelChoice++;
 				
@@ -529,7 +526,7 @@ public class MainMenu : MonoBehaviour {
 			{
 				// Here the category only alternates between main-line and experimental. The
 				// classic list is not reached from the leaderboard screen.
-				switch ((int)CurrentLevelListID)
+				switch (CurrentLevelListID)
 				{
 				case 0:
 					CurrentTempLevelList = levelListExperimental;
@@ -561,7 +558,7 @@ public class MainMenu : MonoBehaviour {
 
 			// ListLeaderboard cycles 0, 1, 2 and is passed straight to FindLeaderboard, so each
 			// click reloads the board for the new value.
-			switch ((int)ListLeaderboard)
+			switch (ListLeaderboard)
 			{
 				case 0:
 					if (GUILayout.Button(Lame.getString("SINA_LEADERBOARDS_GLOBAL")))
@@ -644,7 +641,7 @@ public class MainMenu : MonoBehaviour {
 			{
 				// Scene names are the level object names with runs of spaces removed, e.g. "Level
 				// One" becomes "LevelOne". The same rule names the Steam leaderboard.
-				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[(int)iCurrentLevelChoice].name, @"( )+", string.Empty);
+				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 				
 				Application.LoadLevel( myString );
 			}
@@ -664,7 +661,7 @@ public class MainMenu : MonoBehaviour {
 			
 			GUILayout.Space(4);
 
-			if (GUILayout.Button(CurrentTempLevelList[(int)iCurrentLevelChoice].name, GUILayout.MinWidth(345f)))
+			if (GUILayout.Button(CurrentTempLevelList[iCurrentLevelChoice].name, GUILayout.MinWidth(345f)))
 			{
 				iCurrentLevelChoice++;
 				
@@ -733,18 +730,18 @@ public class MainMenu : MonoBehaviour {
 			// The row is iCurrentLevelChoice plus LevelOffset. When column 1 of that row is empty
 			// the leaderboard button is disabled, and the same test after the button turns the GUI
 			// back on.
-			if (Options.sArrayLevels[(int)iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
+			if (Options.sArrayLevels[iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
 				GUI.enabled = false;
 			}
 			if (GUILayout.Button(Lame.getString("SINA_END_SCREEN_LEADERBOARDS")) )
 			{
 				StartCoroutine(MenuChange(EMenuPosition.MENU_SINGLEPLAYER_LEADERBOARD));
 
-				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[(int)iCurrentLevelChoice].name, @"( )+", string.Empty);
+				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 				
 				m_SteamManager.c_stats.FindLeaderboard(myString, ListLeaderboard);
 			}
-			if (Options.sArrayLevels[(int)iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
+			if (Options.sArrayLevels[iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
 				GUI.enabled = true;
 			}
 
@@ -947,7 +944,7 @@ public class MainMenu : MonoBehaviour {
 		{
 			if (GUILayout.Button(Lame.getString("SINA_MP_LOBBY_PLAY")))
 			{
-				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[(int)iCurrentLevelChoice].name, @"( )+", string.Empty);
+				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 				
 				NetworkManUser.SimpleLevelLoad( myString );
 			}
@@ -983,7 +980,7 @@ public class MainMenu : MonoBehaviour {
 			
 			GUILayout.Space(4);
 			
-			if (GUILayout.Button(CurrentTempLevelList[(int)iCurrentLevelChoice].name, GUILayout.MinWidth(345f)))
+			if (GUILayout.Button(CurrentTempLevelList[iCurrentLevelChoice].name, GUILayout.MinWidth(345f)))
 			{
 				iCurrentLevelChoice++;
 				
@@ -1081,7 +1078,7 @@ public class MainMenu : MonoBehaviour {
 		//-- MENU MULTIPLAYER - LOBBY CLIENT (MENU_MULTIPLAYER_LOBBY) -----------------------------------------//
 		if (Network.peerType != NetworkPeerType.Disconnected && Network.isClient && CurrentMenuPosition == EMenuPosition.MENU_MULTIPLAYER_LOBBY)
 		{
-			GUILayout.Label(CurrentTempLevelList[(int)iCurrentLevelChoice].name);
+			GUILayout.Label(CurrentTempLevelList[iCurrentLevelChoice].name);
 			GUILayout.Label(Lame.getString("SINA_SP_GAMEMODE") + Lame.getString("SINA_SP_GAMEMODE_" + System.Convert.ToString(Options.CurrentGameMode)));
 
 			if (GUILayout.Button(Lame.getString("SINA_MP_INVITE_FRIENDS")))
@@ -1374,7 +1371,7 @@ public class MainMenu : MonoBehaviour {
 		if (CurrentMenuPosition == EMenuPosition.MENU_SETTINGS_GAME)
 		{
 			GUILayout.Label(Lame.getString("SINA_SETTINGS_GAME_FIELD_OF_VIEW") + Options.iFieldOfView);
-			Options.iFieldOfView = Mathf.RoundToInt(GUILayout.HorizontalSlider((float)Options.iFieldOfView, 50f, 110f, GUILayout.Width(392)));
+			Options.iFieldOfView = Mathf.RoundToInt(GUILayout.HorizontalSlider(Options.iFieldOfView, 50f, 110f, GUILayout.Width(392)));
 
 			if (GUILayout.Button(Lame.getString("SINA_SETTINGS_GAME_CROSSHAIR") + Lame.getString("SINA_GENERICS_ON_" + System.Convert.ToInt32(Options.bCrosshair))))
 			{
@@ -1414,10 +1411,10 @@ public class MainMenu : MonoBehaviour {
 		{
 			//	MouseSens is saved into array of 2 'integer', one for X and one for Y
 			GUILayout.Label(Lame.getString("SINA_SETTINGS_INPUT_X_SENS") + Options.iArraySens[0]);
-			Options.iArraySens[0] = Mathf.RoundToInt(GUILayout.HorizontalSlider((float)Options.iArraySens[0], 1f, 10f, GUILayout.Width(392)));
+			Options.iArraySens[0] = Mathf.RoundToInt(GUILayout.HorizontalSlider(Options.iArraySens[0], 1f, 10f, GUILayout.Width(392)));
 			
 			GUILayout.Label(Lame.getString("SINA_SETTINGS_INPUT_Y_SENS") + Options.iArraySens[1]);
-			Options.iArraySens[1] = Mathf.RoundToInt(GUILayout.HorizontalSlider((float)Options.iArraySens[1], 1f, 10f, GUILayout.Width(392)));
+			Options.iArraySens[1] = Mathf.RoundToInt(GUILayout.HorizontalSlider(Options.iArraySens[1], 1f, 10f, GUILayout.Width(392)));
 
 			if (GUILayout.Button(Lame.getString("SINA_SETTINGS_INPUT_EQUALIZE")))
 			{
