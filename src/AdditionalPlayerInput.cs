@@ -19,8 +19,8 @@ public class AdditionalPlayerInput : MonoBehaviour {
 	private Quaternion defRot;
 	private Quaternion defCameraRot;
 	
-	private int maxSpeed;
-	private bool minSpeed = false;
+	private int minSpeed;
+	private bool trackingMinSpeed = false;
 	
 	private string textTime = string.Empty;
 	public int numDeaths = 0;
@@ -78,8 +78,8 @@ public class AdditionalPlayerInput : MonoBehaviour {
 		cmotor.movement.velocity = Vector3.zero; //Kills player momentum
 		
 		if(OnlyPosition == false) {
-			minSpeed = false;
-			maxSpeed = 0;
+			trackingMinSpeed = false;
+			minSpeed = 0;
 			// Only full resets count a death. Position-only resets keep the counter and the timer.
 			numDeaths += 1; //increments numDeaths if it's a reset
 			
@@ -112,21 +112,21 @@ public class AdditionalPlayerInput : MonoBehaviour {
 		// shows as 1040.
 		int intedHorizontalSpeed = horizontalSpeed*40;
 		
-		// maxSpeed follows the current speed until it first goes past 1040. After that it only
+		// minSpeed follows the current speed until it first goes past 1040. After that it only
 		// takes lower values below 1040. Exactly 1040 changes nothing.
-		if(intedHorizontalSpeed < 1040 && minSpeed == false) maxSpeed = intedHorizontalSpeed;
+		if(intedHorizontalSpeed < 1040 && trackingMinSpeed == false) minSpeed = intedHorizontalSpeed;
 		
-		if(intedHorizontalSpeed > 1040) minSpeed = true;
+		if(intedHorizontalSpeed > 1040) trackingMinSpeed = true;
 		
-		if(intedHorizontalSpeed < 1040 && minSpeed == true && intedHorizontalSpeed < maxSpeed)
-			maxSpeed = intedHorizontalSpeed;
+		if(intedHorizontalSpeed < 1040 && trackingMinSpeed == true && intedHorizontalSpeed < minSpeed)
+			minSpeed = intedHorizontalSpeed;
 		
 		
 		//Call Main GUI to show Speed Text on screen...
 		cmaingui.RawTime = Mathf.FloorToInt(guiTime*1000); //Time used for high Scores, so yea...
 		cmaingui.TimeText = textTime;
 		cmaingui.HorizontalSpeed = horizontalSpeed*40;
-		cmaingui.MinSpeed = maxSpeed.ToString("000");
+		cmaingui.MinSpeed = minSpeed.ToString("000");
 		
 		//Unlock Start beacuse you're moving
 		if(LockedStart == true && horizontalSpeed > 0) LockedStart = false;
@@ -142,7 +142,7 @@ public class AdditionalPlayerInput : MonoBehaviour {
 				Input.GetKey(Options.keyArrayInputList[8]) == false &&
 				Input.GetMouseButton(0) == false) { 
 				
-				minSpeed = false;
+				trackingMinSpeed = false;
 				LockedStart = false; 
 			}
 		}

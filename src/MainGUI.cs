@@ -81,7 +81,7 @@ public class MainGUI : MonoBehaviour
 
     private float LockedRawTime;
     private string LockedEndTime;
-    private string TempTime;
+    private string BestTime;
     private string LastWinner;
 
     private bool TutorialEnded;
@@ -297,7 +297,7 @@ public class MainGUI : MonoBehaviour
             }
         }
 
-        TempTime = SimpleTimeConverter(PlayerPrefs.GetFloat(Application.loadedLevelName + "Time"));
+        BestTime = SimpleTimeConverter(PlayerPrefs.GetFloat(Application.loadedLevelName + "Time"));
 
         if (m_SteamManager != null && Options.CurrentGameMode != 1)
         {
@@ -677,7 +677,7 @@ public class MainGUI : MonoBehaviour
         {
             GUILayout.Label(Lame.getString("SINA_END_SCREEN_TIME") + LockedEndTime);
             GUILayout.Space(5);
-            GUILayout.Label(Lame.getString("SINA_END_SCREEN_BEST_TIME") + TempTime);
+            GUILayout.Label(Lame.getString("SINA_END_SCREEN_BEST_TIME") + BestTime);
             if (Options.sArrayLevels[Application.loadedLevel - 1, 1] != string.Empty)
             {
                 GUILayout.Label(Lame.getString("SINA_END_SCREEN_DEV_TIME") + Options.sArrayLevels[Application.loadedLevel - 1, 1]);

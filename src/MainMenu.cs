@@ -206,9 +206,9 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	[RPC]
-	void SetGameMode(int tempsgamemode)
+	void SetGameMode(int gameMode)
 	{
-		Options.CurrentGameMode = tempsgamemode;
+		Options.CurrentGameMode = gameMode;
 	}
 	
 	//	Shows the chosen level preset in the menu background
@@ -271,9 +271,9 @@ public class MainMenu : MonoBehaviour {
 
 	void LoadCurrentLeaderboards()
 	{
-		string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
+		string sLevelName = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 
-		m_SteamManager.c_stats.FindLeaderboard(myString, ListLeaderboard);
+		m_SteamManager.c_stats.FindLeaderboard(sLevelName, ListLeaderboard);
 	}
 	
 	//	When client connect successfully to server menu screen's!
@@ -641,9 +641,9 @@ public class MainMenu : MonoBehaviour {
 			{
 				// Scene names are the level object names with runs of spaces removed, e.g. "Level
 				// One" becomes "LevelOne". The same rule names the Steam leaderboard.
-				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
+				string sLevelName = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 				
-				Application.LoadLevel( myString );
+				Application.LoadLevel( sLevelName );
 			}
 
 			GUILayout.BeginHorizontal();
@@ -737,9 +737,9 @@ public class MainMenu : MonoBehaviour {
 			{
 				StartCoroutine(MenuChange(EMenuPosition.MENU_SINGLEPLAYER_LEADERBOARD));
 
-				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
+				string sLevelName = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 				
-				m_SteamManager.c_stats.FindLeaderboard(myString, ListLeaderboard);
+				m_SteamManager.c_stats.FindLeaderboard(sLevelName, ListLeaderboard);
 			}
 			if (Options.sArrayLevels[iCurrentLevelChoice + LevelOffset, 1] == string.Empty) {
 				GUI.enabled = true;
@@ -944,9 +944,9 @@ public class MainMenu : MonoBehaviour {
 		{
 			if (GUILayout.Button(Lame.getString("SINA_MP_LOBBY_PLAY")))
 			{
-				string myString = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
+				string sLevelName = System.Text.RegularExpressions.Regex.Replace(CurrentTempLevelList[iCurrentLevelChoice].name, @"( )+", string.Empty);
 				
-				NetworkManUser.SimpleLevelLoad( myString );
+				NetworkManUser.SimpleLevelLoad( sLevelName );
 			}
 
 			GUILayout.Space(5);
